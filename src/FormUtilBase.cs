@@ -36,7 +36,7 @@ namespace Utility
             formView.ItemInserting += new FormViewInsertEventHandler(
                 (sn, et) =>
                 {
-                    foreach (object key in et.Values.Keys)
+                    foreach (object key in new System.Collections.ArrayList(et.Values.Keys))
                     {
                         // The null test comes first so ToString is never called on null;
                         // whitespace-only values are not empty and stay as they are.
@@ -59,7 +59,7 @@ namespace Utility
             formView.ItemUpdating += new FormViewUpdateEventHandler(
                 (sn, et) =>
                 {
-                    foreach (object key in et.NewValues.Keys)
+                    foreach (object key in new System.Collections.ArrayList(et.NewValues.Keys))
                     {
                         if (et.NewValues[key] == null || string.IsNullOrEmpty(et.NewValues[key].ToString()))
                         {
