@@ -153,6 +153,7 @@ namespace Utility.XML
 
         public void CopyTo(Array array, int index)
         {
+            al.CopyTo(array, index);
         }
 
         public object SyncRoot
