@@ -164,10 +164,11 @@ namespace Utility
                     // that redirects to itself is not requested again.
                     if (tmpUrl != sUrl)
                     {
-                        // The nested call overwrites res, resStream, sPageContent, cookieCol and
-                        // bSuccess on this instance, so the code below then reads from the
-                        // redirected response rather than the 302 one.
-                        Send("GET", tmpUrl, 60, null, cookieCol);
+                        // The 302 response is closed first. The nested call overwrites res,
+                        // resStream, sPageContent, cookieCol and bSuccess on this instance, and
+                        // its result is returned.
+                        res.Close();
+                        return Send("GET", tmpUrl, 60, null, cookieCol);
                     }
                 }
 
@@ -218,15 +219,13 @@ namespace Utility
             }
             catch (WebException ex)
             {
-                // sResult is not cleared at the start of Send, so this message is appended to the
-                // previous call's result.
-                sResult = sResult + "网络连接失败！" + ex.Message;
+                sResult = "网络连接失败！" + ex.Message;
                 sPageContent = sResult;
                 bSuccess = false;
             }
             catch (IOException ex)
             {
-                sResult = sResult + "读取网页失败" + ex.Message;
+                sResult = "读取网页失败" + ex.Message;
                 sPageContent = sResult;
                 bSuccess = false;
             }

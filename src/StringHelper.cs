@@ -81,14 +81,15 @@ namespace Utility
                 return tmp;
             }
             else
-                return Regex.Split(strContent, strSplit.Replace(".", "\\."));
+                return Regex.Split(strContent, Regex.Escape(strSplit));
         }
 
         public static int GetInt(string str, int var)
         {
             if (str != null && str != "")
             {
-                return IsNum(str) ? int.Parse(str) : var;
+                int result;
+                return IsNum(str) && int.TryParse(str, out result) ? result : var;
             }
             else
             {
@@ -207,7 +208,7 @@ namespace Utility
                 int intValue = defValue;
                 if (strValue != null)
                 {
-                    bool IsInt = new Regex(@"^([-]|[0-9])[0-9]*$").IsMatch(strValue.ToString());
+                    bool IsInt = new Regex(@"^-?[0-9]+$").IsMatch(strValue.ToString());
                     if (IsInt)
                     {
                         intValue = Convert.ToInt32(strValue);
@@ -227,7 +228,7 @@ namespace Utility
             float intValue = defValue;
             if (strValue != null)
             {
-                bool IsFloat = new Regex(@"^([-]|[0-9])[0-9]*(\.\w*)?$").IsMatch(strValue.ToString());
+                bool IsFloat = new Regex(@"^(-?[0-9]+(\.[0-9]*)?|-\.[0-9]+)$").IsMatch(strValue.ToString());
                 if (IsFloat)
                 {
                     intValue = Convert.ToSingle(strValue);
@@ -393,7 +394,9 @@ namespace Utility
             if (bytes.Length <= limitedNum)
                 return srcStr;
             byte[] outstr = null;
-            int receiveLen = bytes[limitedNum] > 127 ? limitedNum + 1 : limitedNum;
+            int receiveLen = 0;
+            while (receiveLen < limitedNum)
+                receiveLen += bytes[receiveLen] > 127 ? 2 : 1;
             outstr = new byte[receiveLen];
             Array.Copy(bytes, outstr, receiveLen);
             return System.Text.Encoding.GetEncoding("GB2312").GetString(outstr) + sep;
@@ -496,14 +499,15 @@ namespace Utility
 			string imgStyle = "";
 			string sourceFilePath = System.Web.HttpContext.Current.Server.MapPath(fileName);
 			noImgTip = string.IsNullOrEmpty(noImgTip) ? "暂无图片" : noImgTip;
-			if (string.IsNullOrEmpty(noImgTip)&&!System.IO.File.Exists(sourceFilePath))
+			if (!System.IO.File.Exists(sourceFilePath))
 			{
 				return noImgTip;
 			}
 			int t1 = fileName.LastIndexOf("\x002e");
 			string FileExt = fileName.Substring(t1 + 1, fileName.Length - t1 - 1).ToLower();
-			int outWidth, outHeight;
-			GetImageSize(sourceFilePath, imgWidth, imgHeight, out outWidth, out outHeight, ImageHelper.ThumbnailMode.DB);
+			int outWidth = imgWidth, outHeight = imgHeight;
+			if (FileExt != "swf")
+				GetImageSize(sourceFilePath, imgWidth, imgHeight, out outWidth, out outHeight, ImageHelper.ThumbnailMode.DB);
 			if (outWidth != 0)
 			{
 				imgStyle = " width=" + outWidth + "px";
@@ -523,7 +527,7 @@ namespace Utility
 			}
 			else
 			{
-				ImgTag = "<img src=\"" + fileName + "\" alt=\"" + desc + "\" " + imgStyle + " border=0 " + cssName + "> ";
+				ImgTag = "<img src=\"" + fileName + "\" alt=\"" + HttpUtility.HtmlAttributeEncode(desc) + "\" " + imgStyle + " border=0 " + cssName + "> ";
 			}
 			return ImgTag;
 		}
@@ -642,7 +646,7 @@ namespace Utility
                 searchWords = searchWords.Replace("　", "|");
                 searchWords = searchWords.Replace(",", "|");
                 searchWords = searchWords.Replace("，", "|");
-                string[] sWord = searchWords.Split('|');
+                string[] sWord = searchWords.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries);
                 foreach (string findword in sWord)
                 {
                     string strPattern = "(" + Regex.Escape(findword) + ")";
@@ -694,6 +698,7 @@ namespace Utility
                 searchWords = searchWords.Replace(",", "|");
                 searchWords = searchWords.Replace("，", "|");
 
+                searchWords = string.Join("|", Array.ConvertAll(searchWords.Split(new char[] { '|' }, StringSplitOptions.RemoveEmptyEntries), Regex.Escape));
                 Regex r = new Regex(searchWords, RegexOptions.IgnoreCase);
                 return r.Replace(inputText, new MatchEvaluator(ReplaceKeyWords));
             }

@@ -33,7 +33,9 @@ namespace Utility.Tests
             KeyValueList read = Configuration.GetSettingsList("SiteSettings");
             KeyValueSettings[] copy = new KeyValueSettings[3];
             read.CopyTo(copy, 1);
-            string byValue = Show(read["20"]) + " " + (read["none"].Key == null);
+            string copied = string.Join(" ", copy.Skip(1).Select(Show)) + " " + (copy[0] == null);
+            read["title"] = new KeyValueSettings { Value = "New" };
+            string byKey = Show(read["size"]) + " " + read["title"].Value + " " + (read["none"].Key == null);
             read.Reverse();
 
             Configuration.SaveSettings("ListSettings", new List<KeyValueSettings> { new KeyValueSettings { Key = "k", Value = "v" } });
@@ -42,8 +44,8 @@ namespace Utility.Tests
             return new[]
             {
                 written + " " + read.Count,
-                string.Join(" ", copy.Skip(1).Select(Show)) + " " + (copy[0] == null),
-                byValue,
+                copied,
+                byKey,
                 read[0].Key,
                 string.Join(" ", saved.Select(Show)),
                 Configuration.GetSettingsList("MissingSettings").Count.ToString(),
@@ -57,7 +59,7 @@ namespace Utility.Tests
             {
                 "True 2",
                 "0:title=Utility(site title) 1:size=20(page size) True",
-                "1:size=20(page size) True",
+                "1:size=20(page size) New True",
                 "size",
                 "0:k=v()",
                 "0",

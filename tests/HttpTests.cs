@@ -55,7 +55,7 @@ namespace Utility.Tests
                         response.StatusCode = 302;
                         response.RedirectLocation = "/home";
                         response.AppendHeader("Set-Cookie", "sid=42; path=/");
-                        body = new byte[0];
+                        body = Encoding.UTF8.GetBytes("moved");
                         break;
                     case "/home":
                         body = Encoding.UTF8.GetBytes("home " + request.Headers["Cookie"]);
@@ -101,8 +101,12 @@ namespace Utility.Tests
         public void FoundIsFollowedWithItsCookie()
         {
             Http http = new Http();
-            Assert.True(http.Send("GET", root + "login", 100, null, null));
-            Assert.Equal("home sid=42", http.PageContent);
+            for (int i = 0; i < 3; i++)
+            {
+                // An unclosed 302 would hold its connection, and the later redirects would time out.
+                Assert.True(http.Send("GET", root + "login", 100, null, null));
+                Assert.Equal("home sid=42", http.PageContent);
+            }
             Assert.Equal("42", http.CookieCol["sid"].Value);
         }
 

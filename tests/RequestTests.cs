@@ -91,25 +91,27 @@ namespace Utility.Tests
         {
             string[] tags = host.Call("", () => new[]
             {
-                StringHelper.ShowImg("img/", "a.png", "desc", "", "class='c'", 50, 50),
+                StringHelper.ShowImg("img/", "a.png", "a \"b\"", "", "class='c'", 50, 50),
                 StringHelper.ShowImg("img/", "", "desc", "", "", 50, 50),
                 StringHelper.ShowImg("img/f.swf", "", "", "", 30, 40),
+                StringHelper.ShowImg("img/none.png", "", "", "", 30, 40),
                 StringHelper.ShowThumbImage("img/a.png", "t", "none", "", 50, 50),
                 StringHelper.ShowThumbImage("img/b.png", "t", "none", "", 50, 50),
                 StringHelper.ShowThumbImage("img/c.png", "t", "", "", 50, 50),
                 StringHelper.GetThumbImage("img/b.png"),
                 StringHelper.GetThumbImage("img/c.png"),
             });
-            Assert.Equal("<img src=\"img/a.png\" alt=\"desc\"  width=50px height=25px  border=0 class='c'> ", tags[0]);
+            Assert.Equal("<img src=\"img/a.png\" alt=\"a &quot;b&quot;\"  width=50px height=25px  border=0 class='c'> ", tags[0]);
             Assert.Equal("暂无图片", tags[1]);
             Assert.StartsWith("<object classid=\"clsid:D27CDB6E-AE6D-11cf-96B8-444553540000\"", tags[2]);
             Assert.Contains(" width=30px height=40px >", tags[2]);
             Assert.Contains("<param name=\"movie\" value=\"img/f.swf\">", tags[2]);
-            Assert.Equal("<img src=\"img/a_thumb.png\" alt=\"t\"  width=40px height=20px  border=0 > ", tags[3]);
-            Assert.Equal("none", tags[4]);
-            Assert.Equal("暂无图片", tags[5]);
-            Assert.Equal("img/b_thumb.png", tags[6]);
-            Assert.Equal("", tags[7]);
+            Assert.Equal("暂无图片", tags[3]);
+            Assert.Equal("<img src=\"img/a_thumb.png\" alt=\"t\"  width=40px height=20px  border=0 > ", tags[4]);
+            Assert.Equal("none", tags[5]);
+            Assert.Equal("暂无图片", tags[6]);
+            Assert.Equal("img/b_thumb.png", tags[7]);
+            Assert.Equal("", tags[8]);
         }
     }
 }

@@ -55,6 +55,7 @@ namespace Utility.Tests
             Draw("img/a.png", 200, 100);
             Draw("img/a_thumb.png", 40, 20);
             Draw("img/b.png", 200, 100);
+            File.WriteAllBytes(Path.Combine(Dir, "img/f.swf"), new byte[] { 0x46, 0x57, 0x53, 6 });
             Host = (SiteHost)ApplicationHost.CreateApplicationHost(typeof(SiteHost), "/site", Dir);
         }
 

@@ -34,6 +34,7 @@ namespace Utility.Tests
             Assert.Equal(5, StringHelper.GetInt("x", 5));
             Assert.Equal(5, StringHelper.GetInt(null, 5));
             Assert.Equal(0, StringHelper.GetInt("1.5"));
+            Assert.Equal(5, StringHelper.GetInt("12345678901", 5));
             Assert.Equal(2, StringHelper.GetInt(1.2));
             Assert.Equal(7, StringHelper.GetInt((object)7));
             Assert.Equal(0, StringHelper.GetInt((object)null));
@@ -74,6 +75,7 @@ namespace Utility.Tests
             Assert.Equal("5", StringHelper.GetSafeString(5));
             Assert.Equal(new[] { "a", "b", "c" }, StringHelper.SplitString("a.b.c", "."));
             Assert.Equal(new[] { "abc" }, StringHelper.SplitString("abc", ","));
+            Assert.Equal(new[] { "a", "b" }, StringHelper.SplitString("a|b", "|"));
             Assert.Equal("nameId", StringHelper.LowerFirstLetter("NameId"));
             Assert.Equal("Hi", StringHelper.GetTitle("<html><title>Hi</title></html>"));
             Assert.Equal("(unknown)", StringHelper.GetTitle("<html></html>"));
@@ -97,10 +99,12 @@ namespace Utility.Tests
             Assert.Equal("<span class='k'>Tree</span> and <span class='k'>a+</span>",
                 StringHelper.HighlightText("Tree and a+", "tree，a+", "k"));
             Assert.Equal("x", StringHelper.HighlightText("x", "", "k"));
+            Assert.Equal("<span class='k'>a</span><span class='k'>b</span>", StringHelper.HighlightText("ab", "a  b", "k"));
             Assert.Equal("<span class='highlightTitle'>a</span>", StringHelper.HighlightTitle("a", "a"));
             Assert.Equal("<span class='highlightContent'>a</span>", StringHelper.HighlightContent("a", "a"));
             Assert.Equal("<span class=highlight>A</span>-<span class=highlight>b</span>", new StringHelper().Highlight("a b", "A-b"));
             Assert.Equal("A-b", new StringHelper().Highlight(null, "A-b"));
+            Assert.Equal("x<span class=highlight>a(</span>y", new StringHelper().Highlight("a(", "xa(y"));
         }
 
         [Fact]

@@ -31,11 +31,13 @@ namespace Utility.XML
                 try
                 {
                     // Try to open the settings file
-                    string settingsFile = HttpContext.Current.Server.MapPath(GetSettingsFile(settingFileName));
-                    FileStream fs = new FileStream(settingsFile, FileMode.Open, FileAccess.Read, FileShare.Read);
-                    // Deserialize the file into our settings module
-                    settings = serializer.Deserialize(fs);
-                    fs.Close();
+                    string settingsFile = HttpContext.Current.Server.MapPath(GetSettingsFile(settingsName));
+                    using (FileStream fs = new FileStream(settingsFile, FileMode.Open, FileAccess.Read, FileShare.Read))
+                    {
+                        // Deserialize the file into our settings module
+                        settings = serializer.Deserialize(fs);
+                        fs.Close();
+                    }
 
                     // Add a dependency from the file path to the cache
                     context.Cache.Insert(settingsName + "File", settings, new CacheDependency(settingsFile));
@@ -59,9 +61,11 @@ namespace Utility.XML
             XmlSerializer serializer = new XmlSerializer(data.GetType());
             FileStream fs;
 
-            fs = new FileStream(mappath, FileMode.Create);
-            serializer.Serialize(fs, data);
-            fs.Close();
+            using (fs = new FileStream(mappath, FileMode.Create))
+            {
+                serializer.Serialize(fs, data);
+                fs.Close();
+            }
         }
 
         public static object GetSettings(string settingsName)
@@ -190,9 +194,9 @@ namespace Utility.XML
             {
                 foreach (KeyValueSettings Item in al)
                 {
-                    if (Item.Value == keyName)
+                    if (Item.Key == keyName)
                     {
-                        Item.Value = value.ToString();
+                        Item.Value = value.Value;
                     }
                 }
             }
@@ -204,7 +208,7 @@ namespace Utility.XML
                 foreach (KeyValueSettings Item in al)
                 {
                     index++;
-                    if (Item.Value == keyName)
+                    if (Item.Key == keyName)
                     {
                         Item.Index = index;
                         return Item;
