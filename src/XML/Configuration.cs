@@ -36,7 +36,6 @@ namespace Utility.XML
                     {
                         // Deserialize the file into our settings module
                         settings = serializer.Deserialize(fs);
-                        fs.Close();
                     }
 
                     // Add a dependency from the file path to the cache
@@ -59,12 +58,10 @@ namespace Utility.XML
         {
             string mappath = HttpContext.Current.Server.MapPath(GetSettingsFile(settingsName));
             XmlSerializer serializer = new XmlSerializer(data.GetType());
-            FileStream fs;
 
-            using (fs = new FileStream(mappath, FileMode.Create))
+            using (FileStream fs = new FileStream(mappath, FileMode.Create))
             {
                 serializer.Serialize(fs, data);
-                fs.Close();
             }
         }
 
