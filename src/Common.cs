@@ -108,9 +108,8 @@ namespace Utility
         /// <param name="condition">sql语句的where条件</param>
         public static DataTable GetNewDataTable(DataTable dt, string condition)
         {
-            DataTable newdt = new DataTable();
             // Clone copies only the schema, so newdt starts with the same columns and no rows.
-            newdt = dt.Clone();
+            DataTable newdt = dt.Clone();
             // condition uses DataTable.Select filter syntax; an empty condition selects every row.
             DataRow[] rows = dt.Select(condition);
             for (int i = 0; i < rows.Length; i++)

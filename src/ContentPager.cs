@@ -75,7 +75,7 @@ namespace Utility
 			}
 			else
 			{
-				DisplayContent = conArray[currentPage - 1].ToString();
+				DisplayContent = conArray[currentPage - 1];
 
 				for(int i=1;i<=length;i++)
 				{

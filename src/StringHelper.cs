@@ -99,22 +99,17 @@ namespace Utility
 
         public static int GetInt(string str)
         {
-            int var = 0;
-
-            return GetInt(str, var);
+            return GetInt(str, 0);
         }
 
         public static int GetInt(double d)
         {
-            int var = Convert.ToInt32(Math.Ceiling(d));
-            return var;
+            return Convert.ToInt32(Math.Ceiling(d));
         }
 
         public static int GetInt(object str)
         {
-            int var = 0;
-
-            return GetInt(str == null ? "" : str.ToString(), var);
+            return GetInt(str == null ? "" : str.ToString(), 0);
         }
 
         public static bool GetBool(string str, bool var)
@@ -156,16 +151,12 @@ namespace Utility
 
         public static double GetDouble(string str)
         {
-            double var = 0;
-
-            return GetDouble(str, var);
+            return GetDouble(str, 0);
         }
 
         public static double GetDouble(object str)
         {
-            double var = 0;
-
-            return GetDouble(str == null ? "" : str.ToString(), var);
+            return GetDouble(str == null ? "" : str.ToString(), 0);
         }
 
         /// <summary>
@@ -175,8 +166,7 @@ namespace Utility
         /// <returns>转换后的int类型结果</returns>
         public static int StrToInt(object strValue)
         {
-            int defValue = -1;
-            return StrToInt(strValue, defValue);
+            return StrToInt(strValue, -1);
         }
 
         /// <summary>
@@ -277,8 +267,7 @@ namespace Utility
         public static string FormatForXml(object input)
         {
             if (input == null) return "";
-            string output;
-            output = input.ToString();
+            string output = input.ToString();
             output = output.Replace("&", "&amp;");
             output = output.Replace("\"", "&quot;");
             output = output.Replace("'", "&apos;");
@@ -393,11 +382,10 @@ namespace Utility
             byte[] bytes = System.Text.Encoding.GetEncoding("GB2312").GetBytes(srcStr);
             if (bytes.Length <= limitedNum)
                 return srcStr;
-            byte[] outstr = null;
             int receiveLen = 0;
             while (receiveLen < limitedNum)
                 receiveLen += bytes[receiveLen] > 127 ? 2 : 1;
-            outstr = new byte[receiveLen];
+            byte[] outstr = new byte[receiveLen];
             Array.Copy(bytes, outstr, receiveLen);
             return System.Text.Encoding.GetEncoding("GB2312").GetString(outstr) + sep;
         }

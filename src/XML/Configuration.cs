@@ -25,8 +25,7 @@ namespace Utility.XML
 
             if (settings == null)
             {
-                XmlSerializer serializer = null;
-                serializer = new XmlSerializer(moduleType);
+                XmlSerializer serializer = new XmlSerializer(moduleType);
 
                 try
                 {
