@@ -34,15 +34,15 @@ namespace Utility
             // Each call adds another handler, so one call per FormView is enough. Blank entries
             // become null so the insert gets null rather than an empty string.
             formView.ItemInserting += new FormViewInsertEventHandler(
-                (sn, et) =>
+                (sender, e) =>
                 {
-                    foreach (object key in new System.Collections.ArrayList(et.Values.Keys))
+                    foreach (object key in new System.Collections.ArrayList(e.Values.Keys))
                     {
                         // The null test comes first so ToString is never called on null;
                         // whitespace-only values are not empty and stay as they are.
-                        if (et.Values[key] == null || string.IsNullOrEmpty(et.Values[key].ToString()))
+                        if (e.Values[key] == null || string.IsNullOrEmpty(e.Values[key].ToString()))
                         {
-                            et.Values[key] = null;
+                            e.Values[key] = null;
                         }
                     }
                 }
@@ -57,13 +57,13 @@ namespace Utility
         {
             // Same rule for updates; only NewValues is changed.
             formView.ItemUpdating += new FormViewUpdateEventHandler(
-                (sn, et) =>
+                (sender, e) =>
                 {
-                    foreach (object key in new System.Collections.ArrayList(et.NewValues.Keys))
+                    foreach (object key in new System.Collections.ArrayList(e.NewValues.Keys))
                     {
-                        if (et.NewValues[key] == null || string.IsNullOrEmpty(et.NewValues[key].ToString()))
+                        if (e.NewValues[key] == null || string.IsNullOrEmpty(e.NewValues[key].ToString()))
                         {
-                            et.NewValues[key] = null;
+                            e.NewValues[key] = null;
                         }
                     }
                 }

@@ -101,8 +101,8 @@ namespace Utility
                     // The whole URL is encoded and its separators are then restored. %25 is
                     // restored last, so an escape already in the URL, such as %3a (encoded as
                     // %253a), comes back unchanged.
-                    string tt = UrlReplace(HttpUtility.UrlEncode(sUrl, System.Text.Encoding.Default));
-                    req = (HttpWebRequest)WebRequest.Create(tt);
+                    string encodedUrl = UrlReplace(HttpUtility.UrlEncode(sUrl, System.Text.Encoding.Default));
+                    req = (HttpWebRequest)WebRequest.Create(encodedUrl);
                 }
 
                 req.Method = sMethod;

@@ -63,8 +63,8 @@ namespace Utility
         /// <returns>是否符合正则的布尔值</returns>
         public static bool IsNumber(string strNumber)
         {
-            Regex objNotNumberPattern = new Regex("^([0-9])[0-9]*(\\.\\w*)?$");
-            return objNotNumberPattern.IsMatch(strNumber);
+            Regex objNumberPattern = new Regex("^([0-9])[0-9]*(\\.\\w*)?$");
+            return objNumberPattern.IsMatch(strNumber);
         }
         /// <summary>
         /// 分割字符串
@@ -183,13 +183,13 @@ namespace Utility
             }
             else
             {
-                string strLength = strValue.ToString();
-                string tempStr = strLength[0].ToString();
-                if ((strLength).Length == 10 && IsNumber(tempStr) && int.Parse(tempStr) > 1)
+                string strText = strValue.ToString();
+                string firstChar = strText[0].ToString();
+                if (strText.Length == 10 && IsNumber(firstChar) && int.Parse(firstChar) > 1)
                 {
                     return defValue;
                 }
-                else if ((strLength).Length == 10 && !IsNumber(tempStr))
+                else if (strText.Length == 10 && !IsNumber(firstChar))
                 {
                     return defValue;
                 }
@@ -215,16 +215,16 @@ namespace Utility
                 return defValue;
             }
 
-            float intValue = defValue;
+            float floatValue = defValue;
             if (strValue != null)
             {
                 bool IsFloat = new Regex(@"^(-?[0-9]+(\.[0-9]*)?|-\.[0-9]+)$").IsMatch(strValue.ToString());
                 if (IsFloat)
                 {
-                    intValue = Convert.ToSingle(strValue);
+                    floatValue = Convert.ToSingle(strValue);
                 }
             }
-            return intValue;
+            return floatValue;
         }
         /// <summary>
         /// 清除HTML标记
@@ -284,13 +284,13 @@ namespace Utility
         /// <returns></returns>
         public static string ReplaceQuerySpace(string str)
         {
-            string quetSpace = " ";
-            str = str.Replace(",", quetSpace);
-            str = str.Replace(";", quetSpace);
-            str = str.Replace("　", quetSpace);
-            str = str.Replace("，", quetSpace);
-            str = str.Replace("；", quetSpace);
-            str = str.Replace("、", quetSpace);
+            string halfWidthSpace = " ";
+            str = str.Replace(",", halfWidthSpace);
+            str = str.Replace(";", halfWidthSpace);
+            str = str.Replace("　", halfWidthSpace);
+            str = str.Replace("，", halfWidthSpace);
+            str = str.Replace("；", halfWidthSpace);
+            str = str.Replace("、", halfWidthSpace);
 
             return str;
 
@@ -491,8 +491,8 @@ namespace Utility
 			{
 				return noImgTip;
 			}
-			int t1 = fileName.LastIndexOf("\x002e");
-			string FileExt = fileName.Substring(t1 + 1, fileName.Length - t1 - 1).ToLower();
+			int dotIndex = fileName.LastIndexOf("\x002e");
+			string FileExt = fileName.Substring(dotIndex + 1, fileName.Length - dotIndex - 1).ToLower();
 			int outWidth = imgWidth, outHeight = imgHeight;
 			if (FileExt != "swf")
 				GetImageSize(sourceFilePath, imgWidth, imgHeight, out outWidth, out outHeight, ImageHelper.ThumbnailMode.DB);

@@ -80,16 +80,16 @@ namespace Utility.XML
         }
 
 
-        private static string GetSettingsFile(string SettingsFileName)
+        private static string GetSettingsFile(string settingsName)
         {
             HttpContext context = System.Web.HttpContext.Current;
-            string fileName = context.Cache[SettingsFileName + "File"] as string;
+            string fileName = context.Cache[settingsName + "File"] as string;
             if (fileName == null)
             {
                 // Try to open the settings file
-                fileName = System.Configuration.ConfigurationSettings.AppSettings[SettingsFileName];
+                fileName = System.Configuration.ConfigurationSettings.AppSettings[settingsName];
                 // Add a dependency from the file path to the cache
-                context.Cache[SettingsFileName + "File"] = fileName;
+                context.Cache[settingsName + "File"] = fileName;
             }
             return fileName;
         }
